@@ -158,7 +158,7 @@ private bool isComplete;
             if (Application.loadedLevelName == "Level8")
             {
                 PlayerPrefs.SetInt("Level8", 1);
-                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_3", 100, (bool success) =>
+                Social.ReportProgress("YOUR_ACHIEVEMENT_ID_4", 100, (bool success) =>
                 {
                     if (success)
                     {
@@ -222,11 +222,11 @@ private bool isComplete;
                 {
                     if (success)
                     {
-                        print("3rd Achievement Unlocked!");
+                        print("7th Achievement Unlocked!");
                     }
                     else
                     {
-                        print("3rd Achievement Failed!");
+                        print("7th Achievement Failed!");
                     }
                 });
 
@@ -291,7 +291,7 @@ private bool isComplete;
                             else
                             {
                                 StartApp.StartAppWrapper.showAd();
-                                StartApp.StartAppWrapper.showAd();
+                                StartApp.StartAppWrapper.loadAd();
                                 
                                     adBool = false;
 
