@@ -49,6 +49,14 @@ public class GameManagerTests {
         Scenes.Wait(1.6f);
     }
 
+    static void FreezesAfter(float seconds, GameManager game)
+    {
+        Assert.Equal(1, Time.timeScale);
+        Scenes.Wait(seconds);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(game.action_Cam.HaveAnotherTimeSytem);
+    }
+
     static void NoBanners(params string[] names)
     {
         foreach (string name in names)
@@ -108,10 +116,7 @@ public class GameManagerTests {
         Assert.Equal(AdPosition.TOP_CENTER, ads.banners["FailAd"]);
         NoBanners("GamePlay");
         Assert.Single(Interstitials());
-        Assert.Equal(1, Time.timeScale);
-        Scenes.Wait(1.5f);
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(game.action_Cam.HaveAnotherTimeSytem);
+        FreezesAfter(1.5f, game);
     }
 
     [Fact]
@@ -131,9 +136,7 @@ public class GameManagerTests {
         Assert.Equal(1, PlayerPrefs.GetInt("Level2"));
         Assert.Equal(100, PlayerPrefs.GetInt("Coins"));
         Assert.Equal(100, Social.reported["YOUR_ACHIEVEMENT_ID_1"]);
-        Scenes.Wait(1.5f);
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(game.action_Cam.HaveAnotherTimeSytem);
+        FreezesAfter(1.5f, game);
     }
 
     [Fact]
@@ -207,10 +210,7 @@ public class GameManagerTests {
         Assert.True(game.FailedPanel.activeSelf);
         Assert.Equal(AdPosition.TOP_CENTER, ads.banners["FailAd"]);
         Assert.Equal(new[] { "AdMob" }, Interstitials());
-        Assert.Equal(1, Time.timeScale);
-        Scenes.Wait(1.1f);
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(game.action_Cam.HaveAnotherTimeSytem);
+        FreezesAfter(1.1f, game);
     }
 
     [Fact]
