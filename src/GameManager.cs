@@ -23,6 +23,7 @@ private bool isComplete;
 	public float seconds;
 	public Text timeText;
     bool once;
+    bool completeStarted;
     public Text coinsText;
     bool adBool;
     bool adBool1;
@@ -246,10 +247,11 @@ private bool isComplete;
             }
             isComplete = false;
         }
-        // The level counts as cleared when no object tagged "Finish" is left; this also starts a
-        // coroutine on every frame while it stays true.
-        if (GameObject.FindGameObjectWithTag("Finish") == null)
+        // The level counts as cleared when no object tagged "Finish" is left; completeStarted lets
+        // the completion coroutine start only once per scene load.
+        if (GameObject.FindGameObjectWithTag("Finish") == null && !completeStarted)
         {
+            completeStarted = true;
             StartCoroutine(LevelCompleted());
         }
     }

@@ -82,6 +82,7 @@ public class GunSelection : MonoBehaviour {
 				LockBtn.SetActive (false);
 				SelectBtn.SetActive (true);
 				buyBtn.SetActive (false);
+				buyText.text = string.Empty;
 			}
 	}
 

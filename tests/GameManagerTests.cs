@@ -293,7 +293,8 @@ public class GameManagerTests {
             Complete();
         }
         Assert.Equal(new[] { "YOUR_ACHIEVEMENT_ID_4", "YOUR_ACHIEVEMENT_ID_7" }, Social.reported.Keys.OrderBy(id => id));
-        Assert.Contains("7th Achievement Unlocked!", log.ToString());
+        Scenes.Wait(2);
+        Assert.Single(Regex.Matches(log.ToString(), "7th Achievement Unlocked!"));
     }
 
     [Fact]
