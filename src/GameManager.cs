@@ -25,8 +25,8 @@ private bool isComplete;
     bool once;
     bool completeStarted;
     public Text coinsText;
-    bool adBool;
-    bool adBool1;
+    bool pauseAdAllowed;
+    bool outcomeAdAllowed;
 
 	/// <summary>
 	/// Banners named by earlier scenes are removed first so only the "GamePlay" banner is showing
@@ -39,8 +39,8 @@ private bool isComplete;
         admob.Admob.Instance().removeBanner("PauseAd");
         admob.Admob.Instance().removeBanner("CompleteAd");
         admob.Admob.Instance().removeBanner("FailAd");
-        adBool = true;
-        adBool1 = true;
+        pauseAdAllowed = true;
+        outcomeAdAllowed = true;
         once = true;
         // Restores normal time because pause, complete and fail all leave timeScale at 0, and it
         // stays that way across a scene load.
@@ -274,9 +274,9 @@ private bool isComplete;
                     {
                         admob.Admob.Instance().removeBanner("GamePlay");
                         PausePanel.SetActive(true);
-                    // adBool limits the pause interstitial, but it is left true on the Unity Ads
-                    // path, so that one can show on every pause.
-                    if (adBool == true)
+                    // pauseAdAllowed limits the pause interstitial, but it is left true on the Unity
+                    // Ads path, so that one can show on every pause.
+                    if (pauseAdAllowed == true)
                     {
                             admob.Admob.Instance().showBannerRelative(new admob.AdSize(468, 60), admob.AdPosition.TOP_CENTER, 0, "PauseAd");
                             if (Advertisement.IsReady())
@@ -287,7 +287,7 @@ private bool isComplete;
                             {
                                 Heyzap.HZInterstitialAd.Show();
                                 Heyzap.HZInterstitialAd.Fetch();
-                                adBool = false;
+                                pauseAdAllowed = false;
                             }
 
                             else
@@ -295,7 +295,7 @@ private bool isComplete;
                                 StartApp.StartAppWrapper.showAd();
                                 StartApp.StartAppWrapper.loadAd();
                                 
-                                    adBool = false;
+                                    pauseAdAllowed = false;
 
                             }
                         
@@ -374,9 +374,9 @@ private bool isComplete;
                 FailedPanel.SetActive(false);
             }
 
-            // adBool1 is shared with the fail paths, so only the first outcome in a scene shows an
-            // interstitial.
-            if (adBool1 == true)
+            // outcomeAdAllowed is shared with the fail paths, so only the first outcome in a scene
+            // shows an interstitial.
+            if (outcomeAdAllowed == true)
             {
                 admob.Admob.Instance().showBannerRelative(new admob.AdSize(468, 60), admob.AdPosition.TOP_CENTER, 0, "CompleteAd");
                 admob.Admob.Instance().removeBanner("GamePlay");
@@ -400,7 +400,7 @@ private bool isComplete;
                     StartApp.StartAppWrapper.loadAd();
                     
                 }
-                adBool1 = false;
+                outcomeAdAllowed = false;
             }
         
             // Shows the same 100 that Update adds to "Coins".
@@ -423,7 +423,7 @@ private bool isComplete;
                 CompletePanel.SetActive(false);
             }
 
-            if (adBool1 == true)
+            if (outcomeAdAllowed == true)
             {
                 admob.Admob.Instance().showBannerRelative(new admob.AdSize(468, 60), admob.AdPosition.TOP_CENTER, 0, "FailAd");
                 admob.Admob.Instance().removeBanner("GamePlay");
@@ -446,7 +446,7 @@ private bool isComplete;
                     StartApp.StartAppWrapper.loadAd();
                    
                 }
-                adBool1 = false;
+                outcomeAdAllowed = false;
             }
 
             yield return new WaitForSeconds(1.5f);
@@ -459,7 +459,7 @@ private bool isComplete;
         
         FailedPanel.SetActive(true);
 
-        if (adBool1 == true)
+        if (outcomeAdAllowed == true)
         {
             admob.Admob.Instance().showBannerRelative(new admob.AdSize(468, 60), admob.AdPosition.TOP_CENTER, 0, "FailAd");
             admob.Admob.Instance().removeBanner("GamePlay");
@@ -482,7 +482,7 @@ private bool isComplete;
                 StartApp.StartAppWrapper.loadAd();
              }
             
-            adBool1 = false;
+            outcomeAdAllowed = false;
         }
 
         // Invoke uses scaled time, so the freeze happens after one game second, while time is
