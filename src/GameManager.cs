@@ -69,8 +69,7 @@ private bool isComplete;
         }
         // Minutes use {0:0} and seconds use {1:00}, so 2 and 5.4 show as "2:05"; fractions are
         // rounded, not truncated.
-        string time = string.Format("{0:0}:{1:00}", minutes, seconds);
-        timeText.text = time;
+        timeText.text = string.Format("{0:0}:{1:00}", minutes, seconds);
         // Once both reach zero this starts a new LevelFailed coroutine on every frame until
         // timeScale reaches 0.
         if (seconds <= 0 && minutes <= 0)
