@@ -54,7 +54,7 @@ public class GunSelection : MonoBehaviour {
         {
             // Fills about 0.2 per second, so a full bar takes around 5 seconds, while
             // GoBackRoutine leaves after 3.
-            fillBar.GetComponent<Image>().fillAmount += 0.2f * Time.deltaTime;
+            fillBar.fillAmount += 0.2f * Time.deltaTime;
         }
 			// Coins are read again every frame, so a purchase shows on the next frame.
 			coins = PlayerPrefs.GetInt("Coins");
